@@ -209,6 +209,18 @@ namespace System
             return buffer.ToString();
         }
 
+        /// <summary>
+        /// 调整大小
+        /// </summary>
+        /// <param name="bytes">字节数组</param>
+        /// <param name="size">大小</param>
+        public static byte[] Resize(this byte[] bytes, int size)
+        {
+            // Array.Resize copies into a new array, so the caller's array is left as it was.
+            Array.Resize(ref bytes, size);
+            return bytes;
+        }
+
         #endregion
     }
 }

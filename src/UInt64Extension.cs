@@ -19,7 +19,7 @@ namespace System {
         ///     The equivalent string representation in the specified base.
         /// </returns>
         public static string ToString(this ulong value, int radix) {
-            if(radix < 2 && radix > 36) {
+            if(radix < 2 || radix > 36) {
                 throw new ArgumentException("The radix was not supported.");
             }
             StringBuilder strb = new StringBuilder();
