@@ -53,16 +53,12 @@ namespace System.Security.Cryptography
                 using (var stream = new MemoryStream(bytes))
                 {
                     var buffer = new byte[8];
-                    while (true)
+                    // A trailing partial block is zero-padded and encrypted, so output is rounded
+                    // up to a multiple of 8.
+                    while (stream.Position < stream.Length)
                     {
                         var count = stream.Read(buffer, 0, 8);
-                        // A trailing partial block is copied through unencrypted, so output length
-                        // always equals input length.
-                        if (count < 8)
-                        {
-                            result.Write(buffer, 0, count);
-                            break;
-                        }
+                        while (count < 8) buffer[count++] = 0;
 
                         uint y = buffer.GetUInt32(Endian, 0);
                         uint z = buffer.GetUInt32(Endian, 4);

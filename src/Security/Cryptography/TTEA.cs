@@ -27,9 +27,9 @@ namespace System.Security.Cryptography
             uint key1 = Key.GetUInt32(Endian, 4);
             uint key2 = Key.GetUInt32(Endian, 8);
             uint key3 = Key.GetUInt32(Endian, 12);
-            // Output size is the input plus 1 header byte, 2 to 9 random bytes and 7 zero bytes,
-            // rounded to 8. For 5 bytes: (5+18)&-8 = 16.
-            using (var result = new MemoryStream((bytes.Length + 18) & -8))
+            // Output size is the input plus 10 header bytes, rounded up to 8, so the zero tail is
+            // 0 to 7 bytes. For 5 bytes: (5+17)&-8 = 16.
+            using (var result = new MemoryStream((bytes.Length + 17) & -8))
             {
                 using (var input = new MemoryStream(result.Capacity))
                 {

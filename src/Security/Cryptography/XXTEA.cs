@@ -29,9 +29,9 @@ namespace System.Security.Cryptography
 
             using (var result = new MemoryStream())
             {
-                // The word count rounds up from the byte count, but the stream is padded to a
-                // multiple of 8 bytes, so reading stays within the padded data.
-                var buffer = new uint[(bytes.Length + 3) >> 2];
+                // The word count comes from the byte count padded to a multiple of 8, so the
+                // ciphertext is a multiple of 8 bytes too.
+                var buffer = new uint[(bytes.Length + 7) >> 3 << 1];
                 using (var stream = new MemoryStream())
                 {
                     // The padding zeros are encrypted as data, and Decrypt does not strip them.
