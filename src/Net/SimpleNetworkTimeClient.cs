@@ -11,6 +11,10 @@ namespace System.Net
     /// </summary>
     public class SimpleNetworkTimeClient
     {
+        // NTP timestamps count seconds from 1900-01-01, this many seconds before
+        // UnixTimestamp.Origin.
+        private const long Era = 2208988800L;
+
         public SimpleNetworkTimeLeap Leap { get; private set; }
         public int Version { get; private set; }
         public SimpleNetworkTimeMode Mode { get; private set; }
@@ -38,7 +42,7 @@ namespace System.Net
             using (var stream = new MemoryStream(bytes))
             {
                 ClientSendTime = DateTime.Now;
-                var t = UnixTimestamp.FromDateTime(ClientSendTime).TotalSeconds;
+                var t = UnixTimestamp.FromDateTime(ClientSendTime).TotalSeconds + Era;
                 // Offset 40 is the transmit timestamp field, written as whole seconds, then a
                 // 32-bit fraction.
                 stream.Seek(40, SeekOrigin.Begin);
@@ -84,9 +88,8 @@ namespace System.Net
                         break;
                 }
                 Poll = (uint)Math.Pow(2, bytes[2]);
-                // The byte is used unsigned, so a precision sent as a negative exponent such as
-                // 0xEC gives 2^236, not 2^-20.
-                Precision = Math.Pow(2, bytes[3]);
+                // The byte is a signed exponent, so 0xEC gives 2^-20 s.
+                Precision = Math.Pow(2, (sbyte)bytes[3]);
                 stream.Seek(4, SeekOrigin.Begin);
                 // Root delay and dispersion are 16.16 fixed point, so 0x00018000 reads as 1.5
                 // seconds.
@@ -105,16 +108,16 @@ namespace System.Net
                         break;
                 }
                 stream.Seek(16, SeekOrigin.Begin);
-                ReferenceTime = UnixTimestamp.ToDateTime(TimeSpan.FromSeconds(stream.ReadUInt32(Endian.Big)));
+                ReferenceTime = UnixTimestamp.ToDateTime(TimeSpan.FromSeconds(stream.ReadUInt32(Endian.Big) - Era));
                 // The fraction times 10^7 >> 32 converts 2^-32 s units to 100 ns ticks, so
                 // 0x80000000 adds 5,000,000 ticks.
                 ReferenceTime = ReferenceTime.AddTicks(stream.ReadUInt32(Endian.Big) * 10000000L >> 32);
                 // Skips the 8-byte originate timestamp at offset 24 to reach the receive timestamp
                 // at 32.
                 stream.Seek(8, SeekOrigin.Current);
-                ServerReceiveTime = UnixTimestamp.ToDateTime(TimeSpan.FromSeconds(stream.ReadUInt32(Endian.Big)));
+                ServerReceiveTime = UnixTimestamp.ToDateTime(TimeSpan.FromSeconds(stream.ReadUInt32(Endian.Big) - Era));
                 ServerReceiveTime = ServerReceiveTime.AddTicks(stream.ReadUInt32(Endian.Big) * 10000000L >> 32);
-                ServerSendTime = UnixTimestamp.ToDateTime(TimeSpan.FromSeconds(stream.ReadUInt32(Endian.Big)));
+                ServerSendTime = UnixTimestamp.ToDateTime(TimeSpan.FromSeconds(stream.ReadUInt32(Endian.Big) - Era));
                 ServerSendTime = ServerSendTime.AddTicks(stream.ReadUInt32(Endian.Big) * 10000000L >> 32);
             }
             return true;
