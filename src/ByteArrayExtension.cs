@@ -216,7 +216,7 @@ namespace System
         /// <param name="size">大小</param>
         public static byte[] Resize(this byte[] bytes, int size)
         {
-            // Array.Resize copies into a new array, so the caller's array is left as it was.
+            // Array.Resize copies into a new array unless the size is unchanged, and hands it back.
             Array.Resize(ref bytes, size);
             return bytes;
         }

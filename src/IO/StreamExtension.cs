@@ -62,7 +62,7 @@ namespace System.IO
             // bytes have arrived or the stream ends; at the end only the bytes read are returned.
             for (int r; i < count && (r = stream.Read(buffer, i, count - i)) > 0; i += r) ;
 
-            return i < count ? buffer.Resize(i) : buffer;
+            return buffer.Resize(i);
         }
 
         #endregion
