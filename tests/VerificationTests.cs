@@ -8,43 +8,22 @@ public class VerificationTests
     // The same nine digits inside other bytes, for the (bytes, index, count) overloads.
     static readonly byte[] Framed = Encoding.ASCII.GetBytes("xx123456789yy");
 
+    // One reflected and one non-reflected algorithm of each width, bitwise and by table.
     [Theory]
-    [InlineData("CRC-8", 0xF4)]
-    [InlineData("CRC-8/MAXIM", 0xA1)]
-    public void Crc8(string name, int check)
+    [InlineData(8, "CRC-8", 0xF4)]
+    [InlineData(8, "CRC-8/MAXIM", 0xA1)]
+    [InlineData(16, "XMODEM", 0x31C3)]
+    [InlineData(16, "MODBUS", 0x4B37)]
+    [InlineData(32, "CRC-32/BZIP2", 0xFC891918)]
+    [InlineData(32, "CRC-32", 0xCBF43926)]
+    public void CheckValues(int width, string name, long check)
     {
-        var crc = CRC8.Create(name);
+        dynamic crc = width == 8 ? (object) CRC8.Create(name) : width == 16 ? (object) CRC16.Create(name) : CRC32.Create(name);
         var table = crc.CreateTable();
-        Assert.Equal(check, crc.GetChecksum(Check));
-        Assert.Equal(check, crc.GetChecksum(Check, table));
-        Assert.Equal(check, crc.GetChecksum(Framed, 2, 9));
-        Assert.Equal(check, crc.GetChecksum(Framed, 2, 9, table));
-    }
-
-    [Theory]
-    [InlineData("XMODEM", 0x31C3)]
-    [InlineData("MODBUS", 0x4B37)]
-    public void Crc16(string name, int check)
-    {
-        var crc = CRC16.Create(name);
-        var table = crc.CreateTable();
-        Assert.Equal(check, crc.GetChecksum(Check));
-        Assert.Equal(check, crc.GetChecksum(Check, table));
-        Assert.Equal(check, crc.GetChecksum(Framed, 2, 9));
-        Assert.Equal(check, crc.GetChecksum(Framed, 2, 9, table));
-    }
-
-    [Theory]
-    [InlineData("CRC-32/BZIP2", 0xFC891918u)]
-    [InlineData("CRC-32", 0xCBF43926u)]
-    public void Crc32(string name, uint check)
-    {
-        var crc = CRC32.Create(name);
-        var table = crc.CreateTable();
-        Assert.Equal(check, crc.GetChecksum(Check));
-        Assert.Equal(check, crc.GetChecksum(Check, table));
-        Assert.Equal(check, crc.GetChecksum(Framed, 2, 9));
-        Assert.Equal(check, crc.GetChecksum(Framed, 2, 9, table));
+        Assert.Equal(check, (long) crc.GetChecksum(Check));
+        Assert.Equal(check, (long) crc.GetChecksum(Check, table));
+        Assert.Equal(check, (long) crc.GetChecksum(Framed, 2, 9));
+        Assert.Equal(check, (long) crc.GetChecksum(Framed, 2, 9, table));
     }
 
     [Fact]
