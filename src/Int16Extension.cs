@@ -14,9 +14,8 @@ namespace System
         /// <param name="radix">基数。</param>
         public static string ToString(this short value, int radix)
         {
-            // A negative value is sign-extended to 64 bits first, so -1 gives 64 one-bits in base
-            // 2 rather than 16.
-            return ((ulong) value).ToString(radix);
+            // The cast keeps the 16-bit pattern, so -1 gives 16 one-bits in base 2.
+            return ((ushort) value).ToString(radix);
         }
 
         /// <summary>

@@ -14,9 +14,8 @@ namespace System
         /// <param name="radix">基数。</param>
         public static string ToString(this int value, int radix)
         {
-            // Negative ints are sign-extended to 64 bits, so -1 in base 16 prints sixteen Fs, not
-            // eight.
-            return ((ulong) value).ToString(radix);
+            // The cast keeps the 32-bit pattern, so -1 in base 16 prints eight Fs.
+            return ((uint) value).ToString(radix);
         }
 
         /// <summary>

@@ -17,6 +17,7 @@ public class CipherTests
         Assert.NotEqual(Plain, encrypted.Take(Plain.Length).ToArray());
         Assert.Equal(Plain.Concat(new byte[4]).ToArray(), cipher.Decrypt(encrypted));
         Assert.Empty(cipher.Decrypt(new byte[12]));
+        Assert.Empty(cipher.Encrypt(new byte[0]));
     }
 
     [Fact]

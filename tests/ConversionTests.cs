@@ -41,7 +41,8 @@ public class ConversionTests
         Assert.Equal("1010", ((ushort) 10).ToString(2));
         Assert.Equal("ZZ", 1295u.ToString(36));
         Assert.Equal("0", 0UL.ToString(7));
-        Assert.Equal("FFFFFFFFFFFFFFFF", (-1).ToString(16));
+        Assert.Equal("FFFFFFFF", (-1).ToString(16));
+        Assert.Equal("1111111111111111", ((short) -1).ToString(2));
         Assert.Equal("0AFF01", new byte[] { 0x0A, 0xFF, 0x01 }.ToString(16, 2));
         Assert.Equal("00000101", new byte[] { 5 }.ToString(2, 8));
         Assert.Equal(string.Empty, new byte[0].ToString(16, 2));

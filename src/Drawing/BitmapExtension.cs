@@ -39,9 +39,10 @@ namespace System.Drawing
             {
                 // Filling with white first means transparent source pixels come out as white once
                 // they are blended.
-                g.FillRectangle(new SolidBrush(Color.White), 0, 0, clone.Width, clone.Height);
+                g.FillRectangle(Brushes.White, 0, 0, clone.Width, clone.Height);
                 g.DrawImage(bitmap, bitmap.GetBounds(), 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel, attributes);
             }
+            attributes.Dispose();
 
             return clone;
         }
@@ -101,6 +102,7 @@ namespace System.Drawing
             {
                 g.DrawImage(bitmap, bitmap.GetBounds(), 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel, attributes);
             }
+            attributes.Dispose();
 
             return clone;
         }

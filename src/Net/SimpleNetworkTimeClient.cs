@@ -50,13 +50,15 @@ namespace System.Net
                 // The fraction is scaled to units of 2^-32 s, so 0.5 s becomes 0x80000000.
                 stream.Write((uint)((t - (uint)t) * (1L << 32)), Endian.Big);
             }
-            var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            socket.Connect(endpoint);
-            socket.Send(bytes);
-            // The timeout only governs Receive. Send on a connected UDP socket does not wait for
-            // the peer.
-            socket.ReceiveTimeout = timeout;
-            socket.Receive(bytes);
+            using (var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            {
+                socket.Connect(endpoint);
+                socket.Send(bytes);
+                // The timeout only governs Receive. Send on a connected UDP socket does not wait
+                // for the peer.
+                socket.ReceiveTimeout = timeout;
+                socket.Receive(bytes);
+            }
             ClientReceiveTime = DateTime.Now;
             // The low three bits are the mode, and 4 means server. Any other reply is rejected
             // before any property is set.

@@ -142,19 +142,29 @@ namespace System.Security.Cryptography
                 }
 
                 // ImportParameters expects big-endian unsigned arrays whose sizes match the key
-                // size. That is why the zero padding was removed.
+                // size: D as long as the modulus, the other private values half as long. A value
+                // that is smaller gets its zero bytes back in front.
+                var modulus = queue.Dequeue();
+                int half = (modulus.Length + 1) / 2;
                 rsa.ImportParameters(new RSAParameters()
                 {
-                    Modulus = queue.Dequeue(),
+                    Modulus = modulus,
                     Exponent = queue.Dequeue(),
-                    D = queue.Dequeue(),
-                    P = queue.Dequeue(),
-                    Q = queue.Dequeue(),
-                    DP = queue.Dequeue(),
-                    DQ = queue.Dequeue(),
-                    InverseQ = queue.Dequeue()
+                    D = PadLeft(queue.Dequeue(), modulus.Length),
+                    P = PadLeft(queue.Dequeue(), half),
+                    Q = PadLeft(queue.Dequeue(), half),
+                    DP = PadLeft(queue.Dequeue(), half),
+                    DQ = PadLeft(queue.Dequeue(), half),
+                    InverseQ = PadLeft(queue.Dequeue(), half)
                 });
             }
+        }
+
+        private static byte[] PadLeft(byte[] bytes, int size)
+        {
+            var result = new byte[Math.Max(size, bytes.Length)];
+            bytes.CopyTo(result, result.Length - bytes.Length);
+            return result;
         }
 
         #endregion

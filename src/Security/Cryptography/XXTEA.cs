@@ -21,6 +21,7 @@ namespace System.Security.Cryptography
 
         public override byte[] Encrypt(byte[] bytes)
         {
+            if (bytes.Length == 0) return new byte[0];
             uint key0 = Key.GetUInt32(Endian, 0);
             uint key1 = Key.GetUInt32(Endian, 4);
             uint key2 = Key.GetUInt32(Endian, 8);
