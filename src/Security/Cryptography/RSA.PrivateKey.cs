@@ -37,9 +37,7 @@ namespace System.Security.Cryptography
                 }
 
                 // This is INTEGER 0, the version.
-                var bytes0 = reader.ReadBytes(3);
-
-                if (!bytes0.SequenceEqual(new byte[] { 0x02, 0x01, 0x00 }))
+                if (!reader.ReadBytes(3).SequenceEqual(new byte[] { 0x02, 0x01, 0x00 }))
                 {
                     throw new NotSupportedException();
                 }
@@ -99,9 +97,7 @@ namespace System.Security.Cryptography
                         throw new NotSupportedException();
                 }
 
-                var bytes0 = reader.ReadBytes(3);
-
-                if (!bytes0.SequenceEqual(new byte[] { 0x02, 0x01, 0x00 }))
+                if (!reader.ReadBytes(3).SequenceEqual(new byte[] { 0x02, 0x01, 0x00 }))
                 {
                     throw new NotSupportedException();
                 }
