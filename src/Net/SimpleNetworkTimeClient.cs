@@ -62,13 +62,13 @@ namespace System.Net
             ClientReceiveTime = DateTime.Now;
             // The low three bits are the mode, and 4 means server. Any other reply is rejected
             // before any property is set.
-            if ((bytes[0] & 0x07) != 4) return false;
+            if ((SimpleNetworkTimeMode)(bytes[0] & 0x07) != SimpleNetworkTimeMode.Server) return false;
 
             using (var stream = new MemoryStream(bytes))
             {
                 Leap = (SimpleNetworkTimeLeap)(bytes[0] >> 6);
                 Version = (bytes[0] & 0x38) >> 3;
-                Mode = (SimpleNetworkTimeMode)((int)bytes[0] & 0x07);
+                Mode = (SimpleNetworkTimeMode)(bytes[0] & 0x07);
                 switch (bytes[1])
                 {
                     case 0:
@@ -113,14 +113,14 @@ namespace System.Net
                 ReferenceTime = UnixTimestamp.ToDateTime(TimeSpan.FromSeconds(stream.ReadUInt32(Endian.Big) - Era));
                 // The fraction times 10^7 >> 32 converts 2^-32 s units to 100 ns ticks, so
                 // 0x80000000 adds 5,000,000 ticks.
-                ReferenceTime = ReferenceTime.AddTicks(stream.ReadUInt32(Endian.Big) * 10000000L >> 32);
+                ReferenceTime = ReferenceTime.AddTicks(stream.ReadUInt32(Endian.Big) * TimeSpan.TicksPerSecond >> 32);
                 // Skips the 8-byte originate timestamp at offset 24 to reach the receive timestamp
                 // at 32.
                 stream.Seek(8, SeekOrigin.Current);
                 ServerReceiveTime = UnixTimestamp.ToDateTime(TimeSpan.FromSeconds(stream.ReadUInt32(Endian.Big) - Era));
-                ServerReceiveTime = ServerReceiveTime.AddTicks(stream.ReadUInt32(Endian.Big) * 10000000L >> 32);
+                ServerReceiveTime = ServerReceiveTime.AddTicks(stream.ReadUInt32(Endian.Big) * TimeSpan.TicksPerSecond >> 32);
                 ServerSendTime = UnixTimestamp.ToDateTime(TimeSpan.FromSeconds(stream.ReadUInt32(Endian.Big) - Era));
-                ServerSendTime = ServerSendTime.AddTicks(stream.ReadUInt32(Endian.Big) * 10000000L >> 32);
+                ServerSendTime = ServerSendTime.AddTicks(stream.ReadUInt32(Endian.Big) * TimeSpan.TicksPerSecond >> 32);
             }
             return true;
         }
