@@ -72,10 +72,10 @@ namespace System.Net
             var credentials = proxy.Credentials;
             if (credentials == null) return;
             // The scheme is passed both as the credential lookup key and as the header prefix.
-            var network = credentials.GetCredential(request.RequestUri, type);
-            if (network == null) return;
+            var credential = credentials.GetCredential(request.RequestUri, type);
+            if (credential == null) return;
             // Headers.Add appends, so calling this twice leaves two Proxy-Authorization values.
-            request.Headers.Add(HttpRequestHeader.ProxyAuthorization, type + " " + Convert.ToBase64String(Text.Encoding.UTF8.GetBytes(network.UserName + ":" + network.Password)));
+            request.Headers.Add(HttpRequestHeader.ProxyAuthorization, type + " " + Convert.ToBase64String(Text.Encoding.UTF8.GetBytes(credential.UserName + ":" + credential.Password)));
         }
 
         public static void Write(this HttpWebRequest request, byte[] bytes)

@@ -147,10 +147,10 @@ namespace System.Security.Cryptography
 
                 result.Seek(0, SeekOrigin.Begin);
                 // Reads back the count stored in the header byte's low three bits.
-                var num = result.ReadByte() & 7;
-                if (num > 0)
+                var tail = result.ReadByte() & 7;
+                if (tail > 0)
                 {
-                    result.Seek(-num, SeekOrigin.End);
+                    result.Seek(-tail, SeekOrigin.End);
                     while (result.Position < result.Length)
                     {
                         // Nonzero bytes in the zero tail mean the key or data is wrong, so an
@@ -158,9 +158,9 @@ namespace System.Security.Cryptography
                         if (result.ReadByte() != 0) return new byte[0];
                     }
                 }
-                // Removes the 10 header bytes and num tail bytes. For 16 bytes with num 1 that
+                // Removes the 10 header bytes and the tail bytes. For 16 bytes with a tail of 1 that
                 // leaves 5.
-                bytes = new byte[result.Length - 10 - num];
+                bytes = new byte[result.Length - 10 - tail];
                 Array.Copy(result.ToArray(), 10, bytes, 0, bytes.Length);
                 return bytes;
             }

@@ -106,17 +106,17 @@ namespace System.Security.Cryptography
                 while (sum != 0)
                 {
                     uint index = (sum >> 2) & 3;
-                    uint first = buffer[0];
+                    uint next = buffer[0];
                     for (int i = end; i > 0; i--)
                     {
                         uint last = buffer[i - 1];
-                        buffer[i] -= ((last >> 5 ^ first << 2) + (first >> 3 ^ last << 4)) ^ ((sum ^ first) + (key[(i & 3) ^ index] ^ last));
-                        first = buffer[i];
+                        buffer[i] -= ((last >> 5 ^ next << 2) + (next >> 3 ^ last << 4)) ^ ((sum ^ next) + (key[(i & 3) ^ index] ^ last));
+                        next = buffer[i];
                     }
 
                     // Word 0 is undone last, using the restored last word, as the reverse of
                     // Encrypt's wraparound step.
-                    buffer[0] -= ((buffer[end] >> 5 ^ first << 2) + (first >> 3 ^ buffer[end] << 4)) ^ ((sum ^ first) + (key[index] ^ buffer[end]));
+                    buffer[0] -= ((buffer[end] >> 5 ^ next << 2) + (next >> 3 ^ buffer[end] << 4)) ^ ((sum ^ next) + (key[index] ^ buffer[end]));
                     sum -= 0x9E3779B9;
                 }
 
