@@ -30,7 +30,7 @@ namespace System
         }
 
         /// <summary>
-        /// 颠倒字节序。
+        /// 颠倒位序。
         /// </summary>
         /// <param name="value">数值。</param>
         public static int Reverse(this int value)

@@ -31,7 +31,7 @@ namespace System
         }
 
         /// <summary>
-        /// 颠倒字节序。
+        /// 颠倒位序。
         /// </summary>
         /// <param name="value">数值。</param>
         public static long Reverse(this long value)

@@ -5,23 +5,23 @@ namespace System.Drawing {
     [Flags]
     public enum BitmapTrimMode : byte {
         /// <summary>
-        ///     Do not trim the top edge.
+        ///     Trim the top edge.
         /// </summary>
         Top = 1,
         /// <summary>
-        ///     Do not trim the right edge.
+        ///     Trim the right edge.
         /// </summary>
         Right = 2,
         /// <summary>
-        ///     Do not trim the bottom edge.
+        ///     Trim the bottom edge.
         /// </summary>
         Bottom = 4,
         /// <summary>
-        ///     Do not trim the left edge.
+        ///     Trim the left edge.
         /// </summary>
         Left = 8,
         /// <summary>
-        ///     Do not trim all edges.
+        ///     Trim all edges.
         /// </summary>
         All = 0xF,
     }
