@@ -158,8 +158,8 @@ namespace System.Security.Cryptography
                         if (result.ReadByte() != 0) return new byte[0];
                     }
                 }
-                // Removes the 10 header bytes and the tail bytes. For 16 bytes with a tail of 1 that
-                // leaves 5.
+                // Removes the 10 header bytes and the tail bytes. For 16 bytes with a tail of 1
+                // that leaves 5.
                 bytes = new byte[result.Length - 10 - tail];
                 Array.Copy(result.ToArray(), 10, bytes, 0, bytes.Length);
                 return bytes;
